@@ -99,7 +99,7 @@ namespace SchoolMgt
                         nt = Time.addMins(nt, intlen);
                     }
                     
-                    ((Day)timeTable.days[i]).periods.Add(new Period(p.outStartTime(), p.outEndTime(), p.day, p.tracherID, p.ClassID,0));
+                    ((Day)timeTable.days[i]).periods.Add(new Period(p.outStartTime(), p.outEndTime(), p.day, p.tracherID, p.ClassID,0) { ID = p.ID, GraID = grade });
 
                     if (j < grd.numberOfPrdBefInterval-1)
                     {

@@ -748,7 +748,7 @@ namespace SchoolMgt
                 OleDbCommand cmd = con.CreateCommand();
                 cmd.CommandText = "UPDATE Grades SET PrdLen=@PrdLen,NumOFPrd=@NumOFPrd,STime=@STime,"
                     + "ETime=@ETime,IntervalLen=@IL,NPBI=@NP,PrdLenBI=@PBI WHERE GraID=@GraID";
-                cmd.Parameters.Add("@GraID", OleDbType.Char, 10);
+                // Parameters bind by position, so @GraID comes last as in the WHERE clause.
                 cmd.Parameters.Add("@PrdLen", OleDbType.BigInt, 4);
                 cmd.Parameters.Add("@NumOFPrd", OleDbType.BigInt, 4);
                 cmd.Parameters.Add("@STime", OleDbType.Char, 10);
@@ -756,6 +756,7 @@ namespace SchoolMgt
                 cmd.Parameters.Add("@IL", OleDbType.BigInt, 4);
                 cmd.Parameters.Add("@NP", OleDbType.BigInt, 4);
                 cmd.Parameters.Add("@PBI", OleDbType.BigInt, 4);
+                cmd.Parameters.Add("@GraID", OleDbType.Char, 10);
 
                 cmd.Parameters["@GraID"].Value = g.name;
                 cmd.Parameters["@PrdLen"].Value = g.prdLen;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using ObjectXML;
 
 namespace SchoolMgt
 {

@@ -25,11 +25,13 @@ namespace SchoolMgt
 		}
 
 		/// <summary>
-		/// Always builds five days of eight periods whatever nOfDaysPerWeek and prdPerDay hold;
-		/// each period's ClassID "Free Period" is the marker the grid treats as empty.
+		/// Always builds five days of eight periods whatever nOfDaysPerWeek and prdPerDay hold,
+		/// replacing any days built before; each period's ClassID "Free Period" is the marker the
+		/// grid treats as empty.
 		/// </summary>
 		public void buildEmptyPeriods()
 		{
+			days.Clear();
 			days.Add(new Day("MON"));
 			days.Add(new Day("TUE"));
 			days.Add(new Day("WED"));

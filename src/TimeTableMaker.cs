@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Drawing;
 
-using ObjectXML;
 
 
 namespace SchoolMgt
@@ -99,9 +98,9 @@ namespace SchoolMgt
                     // Red marks a teacher free period and Wheat a timetabled one; l_MouseDown2
                     // decides what a click does from these colours, so they must stay distinct
                     // from White.
-                    if(ExtTeacher.checkIsFreePeriod(teacher, getCellTeacherPrd(count)))
+                    if(!ExtTeacher.checkIsFreePeriod(teacher, getCellTeacherPrd(count)))
                         ((TextBox)coArr[count]).BackColor = Color.Red;
-                    else if(ExtTeacher.checkIsTTPeriod(teacher, getCellPrd(count)))
+                    else if(!ExtTeacher.checkIsTTPeriod(teacher, getCellTeacherPrd(count)))
                         ((TextBox)coArr[count]).BackColor = Color.Wheat;
                     else
                         ((TextBox)coArr[count]).BackColor = Color.White;
@@ -264,11 +263,10 @@ namespace SchoolMgt
 					if(getCell(i, j).Text.Trim()=="Free Period")
 					{
 						getCell(i, j).Text = "";
-						getCell(i, j).BackColor = Color.RosyBrown;
 					}
 
+					// The colours that buildTable gave the cells stay.
 					getCell(i, j).ReadOnly = true;
-					getCell(i, j).BackColor = Color.White;
 				}
 			}
 
@@ -412,7 +410,10 @@ namespace SchoolMgt
 				if(x != -1)
 				{
 					t.BackColor = Color.White;
-					teacher.prdList.Remove(p);
+					// The free period loaded from the data file has the cell's ID.
+					for(int i=0; i<teacher.prdList.Count; ++i)
+						if(((Period)teacher.prdList[i]).ID == p.ID)
+							teacher.prdList.RemoveAt(i--);
 				}
 
 			}

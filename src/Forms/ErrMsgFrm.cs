@@ -1,0 +1,67 @@
+using System;
+using System.Windows.Forms;
+
+namespace SchoolTimeTable
+{
+    /// <summary>
+    /// Lists the school's errors and warnings with their reasons. Closing only hides it, so that
+    /// it can show again.
+    /// </summary>
+    public class ErrMsgFrm : Form
+    {
+        public ListView ErrorList = newList("Error");
+        public ListView WarningList = newList("Warning");
+
+        public ErrMsgFrm()
+        {
+            Text = "Errors and warnings";
+            ClientSize = new System.Drawing.Size(760, 420);
+            SplitContainer split = new SplitContainer();
+            split.Dock = DockStyle.Fill;
+            split.Orientation = Orientation.Horizontal;
+            split.SplitterDistance = 260;
+            split.Panel1.Controls.Add(ErrorList);
+            split.Panel2.Controls.Add(WarningList);
+            Controls.Add(split);
+            FormClosing += delegate(object sender, FormClosingEventArgs e)
+            {
+                if (e.CloseReason == CloseReason.UserClosing)
+                {
+                    e.Cancel = true;
+                    Hide();
+                }
+            };
+        }
+
+        static ListView newList(string title)
+        {
+            ListView l = new ListView();
+            l.Dock = DockStyle.Fill;
+            l.View = View.Details;
+            l.FullRowSelect = true;
+            l.Columns.Add(title, 420);
+            l.Columns.Add("Reason", 320);
+            return l;
+        }
+
+        public void clearErrorList()
+        {
+            ErrorList.Items.Clear();
+        }
+
+        public void clearWarningList()
+        {
+            WarningList.Items.Clear();
+        }
+
+        public void addToErrorList(ListViewItem lvi)
+        {
+            ErrorList.Items.Add(lvi);
+        }
+
+        public void addToWarningList(ListViewItem lvi)
+        {
+            WarningList.Items.Add(lvi);
+        }
+    }
+}

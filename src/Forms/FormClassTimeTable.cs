@@ -1,0 +1,109 @@
+using System;
+using System.Windows.Forms;
+using SchoolMgt;
+
+namespace SchoolTimeTable
+{
+    /// <summary>
+    /// A class's timetable grid (TimeTableMaker), its edits, what is still wrong with it and its
+    /// teachers.
+    /// </summary>
+    public class FormClassTimeTable : Form
+    {
+        public GroupBox gb;
+        public bool editable = false;
+        public bool editing = false;
+        /// <summary>
+        /// Offers all the class's subjects for an empty cell, not only the free ones.
+        /// </summary>
+        public CheckBox checkBox1 = new CheckBox();
+        /// <summary>
+        /// The log of the edits.
+        /// </summary>
+        public ListView listView1 = newList("Changes");
+
+        ComboBox cmbGrade = new ComboBox(), cmbClass = new ComboBox();
+        CheckBox chkEditable = new CheckBox();
+        ListView listErrors = newList("Still wrong"), listTeachers = new ListView();
+        Class cla;
+        UtilProvider util = new UtilProvider(FormMainMDIForm.school);
+
+        static ListView newList(string title)
+        {
+            ListView l = new ListView();
+            l.View = View.Details;
+            l.Columns.Add(title, 560);
+            return l;
+        }
+
+        public FormClassTimeTable()
+        {
+            Text = "Class timetable";
+            ClientSize = new System.Drawing.Size(760, 560);
+            cmbGrade.DropDownStyle = cmbClass.DropDownStyle = ComboBoxStyle.DropDownList;
+            cmbGrade.SetBounds(10, 10, 120, 21);
+            cmbClass.SetBounds(140, 10, 120, 21);
+            chkEditable.Text = "Editable";
+            chkEditable.SetBounds(280, 10, 80, 21);
+            chkEditable.CheckedChanged += delegate { editable = chkEditable.Checked; };
+            checkBox1.Text = "All subjects";
+            checkBox1.SetBounds(360, 10, 100, 21);
+            Controls.AddRange(new Control[] { cmbGrade, cmbClass, chkEditable, checkBox1 });
+            FormMainMDIForm.addButton(this, "Check", 470, 8, delegate { showLists(); }).Width = 80;
+            FormMainMDIForm.addButton(this, "Clear class", 560, 8, new EventHandler(btnClear_Click));
+            listTeachers.View = View.List;
+            listTeachers.SetBounds(560, 50, 190, 250);
+            listView1.SetBounds(10, 330, 740, 100);
+            listErrors.SetBounds(10, 440, 740, 110);
+            Controls.AddRange(new Control[] { listTeachers, listView1, listErrors });
+
+            new UtilProvider(FormMainMDIForm.school).putGradesIn(ref cmbGrade, FormMainMDIForm.school.GradeList);
+            cmbGrade.SelectedIndexChanged += delegate
+            {
+                cmbClass.Items.Clear();
+                foreach (Class c in FormMainMDIForm.school.getGrade(cmbGrade.Text).classList)
+                    cmbClass.Items.Add(c.className.Trim());
+                if (cmbClass.Items.Count > 0)
+                    cmbClass.SelectedIndex = 0;
+            };
+            cmbClass.SelectedIndexChanged += delegate { showClass(); };
+            cmbGrade.SelectedIndex = Math.Max(0, cmbGrade.Items.IndexOf(School.Current_Grade.Trim()));
+        }
+
+        void showClass()
+        {
+            if (gb != null)
+            {
+                Controls.Remove(gb);
+                gb.Dispose();
+            }
+            Grade g = FormMainMDIForm.school.getGrade(cmbGrade.Text);
+            cla = FormMainMDIForm.school.getClass(cmbClass.Text);
+            editing = false;
+            TimeTableMaker ttm = new TimeTableMaker(g.noPrdPerDay, 5, g.numberOfPrdBefInterval, 10, 40, cla);
+            ttm.buildTable(TimeTableMaker.DECORATIONS_TO_BE_ADDED, false);
+            ttm.addBorders("INTERVAL");
+            ttm.fillCells();
+            ttm.addToFrm(this);
+            showLists();
+        }
+
+        void showLists()
+        {
+            if (cla == null)
+                return;
+            listErrors.Items.Clear();
+            util.addTimeTableErrorsListView(listErrors, cla);
+            util.addClassTeacherToListView(ref listTeachers, cla);
+        }
+
+        private void btnClear_Click(object sender, EventArgs e)
+        {
+            if (cla == null || MessageBox.Show(this, "Clear the timetable of " + cla.className.Trim() + "?", "Clear",
+                MessageBoxButtons.YesNo) != DialogResult.Yes)
+                return;
+            ExtTeacher.clearTimeTableAndTTPeriods(cla);
+            showClass();
+        }
+    }
+}
