@@ -180,7 +180,7 @@ namespace SchoolTimeTable
             return a;
         }
 
-        private void menuSavePoint_Click(object sender, EventArgs e)
+        public void menuSavePoint_Click(object sender, EventArgs e)
         {
             string backup = appSet.currentDFile + "_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".db";
             File.Copy(appSet.currentDFile + ".db", backup, true);
@@ -189,7 +189,7 @@ namespace SchoolTimeTable
             MessageBox.Show(this, "Save point " + backup + " made");
         }
 
-        private void menuRestore_Click(object sender, EventArgs e)
+        public void menuRestore_Click(object sender, EventArgs e)
         {
             if (appSet.backedDataB.Count == 0)
             {
@@ -207,7 +207,7 @@ namespace SchoolTimeTable
             MessageBox.Show(this, "Save point " + backup + " restored");
         }
 
-        private void menuSaveTT_Click(object sender, EventArgs e)
+        public void menuSaveTT_Click(object sender, EventArgs e)
         {
             ArrayList a = new ArrayList();
             foreach (Grade g in school.GradeList)
@@ -219,7 +219,7 @@ namespace SchoolTimeTable
             MessageBox.Show(this, err == "" ? n + " periods saved" : err);
         }
 
-        private void menuDeleteTT_Click(object sender, EventArgs e)
+        public void menuDeleteTT_Click(object sender, EventArgs e)
         {
             int n = new DataTunnel().deleteAllTTPeriods();
             if (n >= 0)
@@ -259,7 +259,7 @@ namespace SchoolTimeTable
             }
         }
 
-        private void menuCheck_Click(object sender, EventArgs e)
+        public void menuCheck_Click(object sender, EventArgs e)
         {
             int n = new ErrorChecker(school).checkAllSchoolErrors(emf);
             emf.Show();
@@ -310,7 +310,7 @@ namespace SchoolTimeTable
             }
         }
 
-        private void crashes(int bhv)
+        public void crashes(int bhv)
         {
             ErrorChecker ec = new ErrorChecker(school);
             if (bhv == ErrorChecker.FIX || bhv == ErrorChecker.SFIX || bhv == ErrorChecker.HARD_FIX)
@@ -330,7 +330,7 @@ namespace SchoolTimeTable
             MessageBox.Show(this, n + " clashes found");
         }
 
-        private void menuUnassigned_Click(object sender, EventArgs e)
+        public void menuUnassigned_Click(object sender, EventArgs e)
         {
             int n = new ErrorChecker(school).findUnassigndPeriods(emf);
             emf.Show();
