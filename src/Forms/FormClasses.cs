@@ -35,6 +35,7 @@ namespace SchoolTimeTable
             FormMainMDIForm.addButton(this, "Remove class", 10, 350, new EventHandler(btnRemove_Click));
 
             allSubjects.Size = classSubjects.Size = new System.Drawing.Size(150, 200);
+            allSubjects.CheckOnClick = classSubjects.CheckOnClick = true;
             FormMainMDIForm.addLabelled(this, "Subjects", allSubjects, 180, 10);
             FormMainMDIForm.addLabelled(this, "Class's subjects", classSubjects, 400, 10);
             classSubjects.SelectedIndexChanged += delegate { showSubject(); };
@@ -44,6 +45,7 @@ namespace SchoolTimeTable
                 if (cla() != null) util.removeSelItems(classSubjects, cla());
             }).Width = 50;
             cmbTeacher.Width = 150;
+            nPrd.Width = nDblPrd.Width = 70;
             FormMainMDIForm.addLabelled(this, "Periods", nPrd, 180, 240);
             FormMainMDIForm.addLabelled(this, "Double periods", nDblPrd, 290, 240);
             FormMainMDIForm.addLabelled(this, "Teacher", cmbTeacher, 400, 240);

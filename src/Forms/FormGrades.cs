@@ -28,7 +28,7 @@ namespace SchoolTimeTable
         public FormGrades()
         {
             Text = "Grades";
-            ClientSize = new System.Drawing.Size(560, 420);
+            ClientSize = new System.Drawing.Size(600, 420);
             cmbGrade.Width = 150;
             util.putGradesIn(ref cmbGrade, FormMainMDIForm.school.GradeList);
             cmbGrade.SelectedIndexChanged += delegate { showGrade(); };
@@ -42,22 +42,23 @@ namespace SchoolTimeTable
             FormMainMDIForm.addLabelled(this, "Length before interval", prdLenBI, 10, 235);
             FormMainMDIForm.addLabelled(this, "Length after interval", prdLen, 10, 280);
             FormMainMDIForm.addLabelled(this, "Interval length", intLen, 10, 325);
-            FormMainMDIForm.addButton(this, "New grade", 180, 10, delegate { showDefaults(); });
-            FormMainMDIForm.addButton(this, "Add grade", 180, 40, new EventHandler(btnAdd_Click));
-            FormMainMDIForm.addButton(this, "Update grade", 180, 70, new EventHandler(btnUpdate_Click));
-            FormMainMDIForm.addButton(this, "Remove grade", 180, 100, new EventHandler(btnRemove_Click));
+            FormMainMDIForm.addButton(this, "New grade", 200, 10, delegate { showDefaults(); });
+            FormMainMDIForm.addButton(this, "Add grade", 200, 40, new EventHandler(btnAdd_Click));
+            FormMainMDIForm.addButton(this, "Update grade", 200, 70, new EventHandler(btnUpdate_Click));
+            FormMainMDIForm.addButton(this, "Remove grade", 200, 100, new EventHandler(btnRemove_Click));
 
             allTeachers.Size = gradeTeachers.Size = new System.Drawing.Size(170, 120);
+            allTeachers.CheckOnClick = gradeTeachers.CheckOnClick = true;
             allTeachers.DisplayMember = gradeTeachers.DisplayMember = "Name";
-            FormMainMDIForm.addLabelled(this, "Teachers", allTeachers, 180, 145);
-            FormMainMDIForm.addLabelled(this, "Grade's teachers", gradeTeachers, 380, 145);
-            FormMainMDIForm.addButton(this, ">>", 180, 290, delegate
+            FormMainMDIForm.addLabelled(this, "Teachers", allTeachers, 200, 145);
+            FormMainMDIForm.addLabelled(this, "Grade's teachers", gradeTeachers, 400, 145);
+            FormMainMDIForm.addButton(this, ">>", 200, 290, delegate
             {
                 if (grade() == null) return;
                 util.transferSelectedTeachers(allTeachers, ref gradeTeachers, grade());
                 saveTeachers();
             });
-            FormMainMDIForm.addButton(this, "<<", 380, 290, delegate
+            FormMainMDIForm.addButton(this, "<<", 400, 290, delegate
             {
                 if (grade() == null) return;
                 util.removeSelectedTeachers(gradeTeachers, grade());

@@ -119,6 +119,8 @@ namespace SchoolTimeTable
         public void showChild(Form f)
         {
             f.MdiParent = this;
+            f.StartPosition = FormStartPosition.Manual;
+            f.Location = new System.Drawing.Point(0, 0);
             f.Show();
         }
 
@@ -156,7 +158,8 @@ namespace SchoolTimeTable
         {
             Label l = new Label();
             l.Text = caption;
-            l.SetBounds(left, top, c.Width > 0 ? Math.Max(c.Width, 150) : 150, 16);
+            l.AutoSize = true;
+            l.Location = new System.Drawing.Point(left, top);
             c.Location = new System.Drawing.Point(left, top + 18);
             parent.Controls.Add(l);
             parent.Controls.Add(c);

@@ -34,6 +34,7 @@ namespace SchoolTimeTable
             FormMainMDIForm.addLabelled(this, "First name", txtFirst, 275, 55);
             FormMainMDIForm.addLabelled(this, "Last name", txtLast, 440, 55);
             allGrades.Size = teacherGrades.Size = allSubjects.Size = teacherSubjects.Size = new System.Drawing.Size(150, 100);
+            allGrades.CheckOnClick = teacherGrades.CheckOnClick = allSubjects.CheckOnClick = teacherSubjects.CheckOnClick = true;
             FormMainMDIForm.addLabelled(this, "Grades", allGrades, 275, 100);
             FormMainMDIForm.addLabelled(this, "Teacher's grades", teacherGrades, 510, 100);
             FormMainMDIForm.addLabelled(this, "Subjects", allSubjects, 275, 230);
