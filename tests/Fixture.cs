@@ -126,3 +126,41 @@ static class Fixture
         return FormMainMDIForm.school.getClass(cla).timeTable.getDay(day).getPeriod(prd);
     }
 }
+
+static class More
+{
+    /// <summary>
+    /// Adds grade G7 with class 7A, taught like 6A by T1 to T5, and opens the school again.
+    /// </summary>
+    public static void addGrade7()
+    {
+        DataTunnel dt = new DataTunnel();
+        dt.insertGrade(Fixture.grade("G7"));
+        dt.updateTeacherGrades("G7", Fixture.list("T1", "T2", "T3", "T4", "T5"));
+        dt.insertClass("G7", "7A");
+        Class c = new Class("7A", "G7");
+        string[] subjects = { "MAT", "ENG", "SCI", "HIS", "ART" };
+        for (int i = 0; i < subjects.Length; i++)
+            c.classSubjects.Add(new ClassSubject(subjects[i], i < 4 ? 8 : 6, i < 4 ? 0 : 1, "T" + (i + 1)));
+        FormClasses.saveSubjects(c);
+        FormMainMDIForm.openSchool();
+    }
+
+    /// <summary>
+    /// A mouse click on a control, as the windows' event loop delivers it.
+    /// </summary>
+    public static void click(Control c)
+    {
+        typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+    }
+
+    public static int count(string sql)
+    {
+        using (Mono.Data.Sqlite.SqliteConnection con = new Mono.Data.Sqlite.SqliteConnection("Data Source=SchoolMgt.db"))
+        {
+            con.Open();
+            return System.Convert.ToInt32(new Mono.Data.Sqlite.SqliteCommand(sql, con).ExecuteScalar());
+        }
+    }
+}

@@ -133,6 +133,7 @@ namespace SchoolTimeTable
             f.Text = title;
             f.ClientSize = new System.Drawing.Size(260, 70);
             f.FormBorderStyle = FormBorderStyle.FixedDialog;
+            f.StartPosition = FormStartPosition.CenterParent;
             ComboBox cmb = new ComboBox();
             cmb.DropDownStyle = ComboBoxStyle.DropDownList;
             cmb.SetBounds(10, 10, 240, 21);
