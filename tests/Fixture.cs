@@ -17,7 +17,7 @@ using Xunit;
 static class Fixture
 {
     public static DialogResult Answer = DialogResult.Yes;
-    public static int Answered;
+    public static int Answered, Rounds;
     static Thread answerer;
 
     static void answerDialogs()
@@ -105,20 +105,35 @@ static class Fixture
     }
 
     /// <summary>
-    /// Builds grade G6 as the menu does, answering Yes, and waits for the build thread while the
-    /// windows' thread keeps running.
+    /// Builds a grade (or, for null, the school) as the menu does, answering Yes, and waits for
+    /// the build thread while the windows' thread keeps running.
     /// </summary>
     public static void build(string grade)
     {
         Answer = DialogResult.Yes;
-        FormMainMDIForm.school.buildSchoolTT(grade);
+        if (grade == null)
+            FormMainMDIForm.school.buildSchoolTT();
+        else
+            FormMainMDIForm.school.buildSchoolTT(grade);
         Thread t = FormMainMDIForm.school.thread;
+        Rounds = 0;
         while (t != null && t.IsAlive)
         {
             Application.DoEvents();
             Thread.Sleep(10);
+            // A build that asks for more tries waits for the progress window's button; after
+            // five rounds it is told to stop.
+            if ((t.ThreadState & ThreadState.Suspended) != 0)
+            {
+                if (++Rounds == 5)
+                    Answer = DialogResult.No;
+                foreach (Control b in FormMainMDIForm.profrm.Controls)
+                    if (b is Button)
+                        ((Button)b).PerformClick();
+            }
         }
         Application.DoEvents();
+        Assert.True(Rounds < 5, "the build did not finish");
     }
 
     public static Period slot(string cla, int day, int prd)
