@@ -1,0 +1,57 @@
+using SchoolMgt;
+using SchoolTimeTable;
+using Xunit;
+
+public class ClashTests
+{
+    /// <summary>
+    /// G6 and then G7 built one after the other: the second build does not see the first one's
+    /// lessons, so the teachers clash.
+    /// </summary>
+    static int clashes()
+    {
+        Fixture.openSample();
+        More.addGrade7();
+        Fixture.build("G6");
+        Fixture.build("G7");
+        return new ErrorChecker(FormMainMDIForm.school).checkCrashes(FormMainMDIForm.me.emf, ErrorChecker.VIEW);
+    }
+
+    static void assertWhole()
+    {
+        foreach (Grade g in FormMainMDIForm.school.GradeList)
+            foreach (Class c in g.classList)
+                foreach (ClassSubject cs in c.classSubjects)
+                    Assert.Equal(cs.nOfPrd + 2 * cs.nDblPrd, c.timeTable.countPeriodsForSubject(cs));
+    }
+
+    [Fact]
+    public void ClashesAreListedAndFixed()
+    {
+        int before = clashes();
+        Assert.True(before > 0);
+        ErrMsgFrm emf = FormMainMDIForm.me.emf;
+        Assert.Equal(before, emf.ErrorList.Items.Count);
+        Assert.StartsWith("Classes 6", emf.ErrorList.Items[0].Text);
+        Assert.Contains("7A", new ErrorChecker(FormMainMDIForm.school).getClassWithCrashes().ToArray());
+
+        FormMainMDIForm.me.crashes(ErrorChecker.FIX);
+        int after = new ErrorChecker(FormMainMDIForm.school).checkCrashes(emf, ErrorChecker.VIEW);
+        Assert.True(after < before);
+        assertWhole();
+        Assert.NotEqual("T1", Fixture.slot("7A", 1, 0).tracherID);
+        Assert.Equal(0, new ErrorChecker(FormMainMDIForm.school).findUnassigndPeriods(emf));
+    }
+
+    [Fact]
+    public void OtherFixModesKeepEveryLesson()
+    {
+        int before = clashes();
+        foreach (int mode in new int[] { ErrorChecker.GREP, ErrorChecker.SFIX, ErrorChecker.HARD_FIX })
+        {
+            FormMainMDIForm.me.crashes(mode);
+            assertWhole();
+        }
+        Assert.True(new ErrorChecker(FormMainMDIForm.school).checkCrashes(FormMainMDIForm.me.emf, ErrorChecker.VIEW) < before);
+    }
+}
