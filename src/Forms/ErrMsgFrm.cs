@@ -23,6 +23,15 @@ namespace SchoolTimeTable
             split.Panel1.Controls.Add(ErrorList);
             split.Panel2.Controls.Add(WarningList);
             Controls.Add(split);
+            // Shown again, the lists lay out their headers anew.
+            VisibleChanged += delegate
+            {
+                foreach (ListView l in new ListView[] { ErrorList, WarningList })
+                {
+                    l.View = View.List;
+                    l.View = View.Details;
+                }
+            };
             FormClosing += delegate(object sender, FormClosingEventArgs e)
             {
                 if (e.CloseReason == CloseReason.UserClosing)
