@@ -98,6 +98,7 @@ static class Fixture
         }
         Period free = Period.buildTTPeriod(new Time(7, 30), new Time(8, 10), "MON");
         free.tracherID = "T1";
+        free.ID += "T1";
         string err = "";
         dt.addNewFreePeriods(list(free), ref err);
         FormMainMDIForm.openSchool();
