@@ -50,7 +50,6 @@ namespace SchoolTimeTable
             checkBox1.SetBounds(360, 10, 100, 21);
             Controls.AddRange(new Control[] { cmbGrade, cmbClass, chkEditable, checkBox1 });
             FormMainMDIForm.addButton(this, "Check", 470, 8, delegate { showLists(); }).Width = 80;
-            FormMainMDIForm.addButton(this, "Clear class", 560, 8, new EventHandler(btnClear_Click));
             listTeachers.View = View.List;
             listTeachers.SetBounds(560, 50, 190, 250);
             listView1.SetBounds(10, 330, 740, 100);
@@ -95,15 +94,6 @@ namespace SchoolTimeTable
             listErrors.Items.Clear();
             util.addTimeTableErrorsListView(listErrors, cla);
             util.addClassTeacherToListView(ref listTeachers, cla);
-        }
-
-        private void btnClear_Click(object sender, EventArgs e)
-        {
-            if (cla == null || MessageBox.Show(this, "Clear the timetable of " + cla.className.Trim() + "?", "Clear",
-                MessageBoxButtons.YesNo) != DialogResult.Yes)
-                return;
-            ExtTeacher.clearTimeTableAndTTPeriods(cla);
-            showClass();
         }
     }
 }

@@ -60,7 +60,8 @@ namespace SchoolTimeTable
                 new MenuItem("Build the school's timetables", new EventHandler(menuBuildSchool_Click)),
                 new MenuItem("-"),
                 new MenuItem("Class timetable", new EventHandler(menuItem4_Click)),
-                new MenuItem("Teacher timetable", new EventHandler(menuItem9_Click)) });
+                new MenuItem("Teacher timetable", new EventHandler(menuItem9_Click)),
+                new MenuItem("Clear a class's timetable...", new EventHandler(menuClearClass_Click)) });
             MenuItem crash = new MenuItem("&Clashes", new MenuItem[] {
                 new MenuItem("List clashes", delegate { crashes(ErrorChecker.VIEW); }),
                 new MenuItem("Fix clashes by swapping (GREP)", delegate { crashes(ErrorChecker.GREP); }),
@@ -312,6 +313,17 @@ namespace SchoolTimeTable
                 ExtTeacher.buildTeacherTT();
                 showChild(new FormTeacherTimeTable());
             }
+        }
+
+        private void menuClearClass_Click(object sender, EventArgs e)
+        {
+            ArrayList names = new ArrayList();
+            foreach (Grade g in school.GradeList)
+                foreach (Class c in g.classList)
+                    names.Add(c.className.Trim());
+            string name = choose("Class to clear", names);
+            if (name != null)
+                ExtTeacher.clearTimeTableAndTTPeriods(school.getClass(name));
         }
 
         public void crashes(int bhv)
