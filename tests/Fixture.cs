@@ -17,7 +17,7 @@ using Xunit;
 static class Fixture
 {
     public static DialogResult Answer = DialogResult.Yes;
-    public static int Answered, Rounds;
+    public static int Rounds;
     static Thread answerer;
 
     static void answerDialogs()
@@ -30,12 +30,19 @@ static class Fixture
             while (true)
             {
                 Thread.Sleep(50);
-                foreach (Form f in new ArrayList(Application.OpenForms))
-                    if (f.GetType().Name.Contains("MessageBox") && f.IsHandleCreated)
-                    {
-                        Form box = f;
-                        box.BeginInvoke((MethodInvoker)delegate { box.DialogResult = Answer; Answered++; });
-                    }
+                // Other threads open and close forms meanwhile; a box that goes away is skipped.
+                try
+                {
+                    foreach (Form f in new ArrayList(Application.OpenForms))
+                        if (f.GetType().Name.Contains("MessageBox") && f.IsHandleCreated)
+                        {
+                            Form box = f;
+                            box.BeginInvoke((MethodInvoker)delegate { box.DialogResult = Answer; });
+                        }
+                }
+                catch (Exception)
+                {
+                }
             }
         });
         answerer.IsBackground = true;
