@@ -107,7 +107,7 @@ namespace SchoolTimeTable
             sb.addTTPeriodsToExtTeachersAndClasses();
         }
 
-        public static void createDataFile()
+        static void createDataFile()
         {
             OleDbConnection con = new OleDbConnection(CONNECTION_STRING);
             OleDbCommand cmd = con.CreateCommand();
