@@ -9,8 +9,8 @@ namespace SchoolTimeTable
     /// </summary>
     public class ErrMsgFrm : Form
     {
-        public ListView ErrorList = newList("Error");
-        public ListView WarningList = newList("Warning");
+        public ListView ErrorList = FormMainMDIForm.newList(new string[] { "Error", "Reason" }, new int[] { 420, 320 });
+        public ListView WarningList = FormMainMDIForm.newList(new string[] { "Warning", "Reason" }, new int[] { 420, 320 });
 
         public ErrMsgFrm()
         {
@@ -20,6 +20,7 @@ namespace SchoolTimeTable
             split.Dock = DockStyle.Fill;
             split.Orientation = Orientation.Horizontal;
             split.SplitterDistance = 260;
+            ErrorList.Dock = WarningList.Dock = DockStyle.Fill;
             split.Panel1.Controls.Add(ErrorList);
             split.Panel2.Controls.Add(WarningList);
             Controls.Add(split);
@@ -40,17 +41,6 @@ namespace SchoolTimeTable
                     Hide();
                 }
             };
-        }
-
-        static ListView newList(string title)
-        {
-            ListView l = new ListView();
-            l.Dock = DockStyle.Fill;
-            l.View = View.Details;
-            l.FullRowSelect = true;
-            l.Columns.Add(title, 420);
-            l.Columns.Add("Reason", 320);
-            return l;
         }
 
         public void clearErrorList()

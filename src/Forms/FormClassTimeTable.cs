@@ -20,21 +20,13 @@ namespace SchoolTimeTable
         /// <summary>
         /// The log of the edits.
         /// </summary>
-        public ListView listView1 = newList("Changes");
+        public ListView listView1 = FormMainMDIForm.newList(new string[] { "Changes" }, new int[] { 560 });
 
         ComboBox cmbGrade = new ComboBox(), cmbClass = new ComboBox();
         CheckBox chkEditable = new CheckBox();
-        ListView listErrors = newList("Still wrong"), listTeachers = new ListView();
+        ListView listErrors = FormMainMDIForm.newList(new string[] { "Still wrong" }, new int[] { 560 }), listTeachers = new ListView();
         Class cla;
         UtilProvider util = new UtilProvider(FormMainMDIForm.school);
-
-        static ListView newList(string title)
-        {
-            ListView l = new ListView();
-            l.View = View.Details;
-            l.Columns.Add(title, 560);
-            return l;
-        }
 
         public FormClassTimeTable()
         {

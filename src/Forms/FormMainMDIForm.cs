@@ -167,6 +167,19 @@ namespace SchoolTimeTable
             parent.Controls.Add(c);
         }
 
+        /// <summary>
+        /// A list in details view with a column for each title, width after width.
+        /// </summary>
+        public static ListView newList(string[] titles, int[] widths)
+        {
+            ListView l = new ListView();
+            l.View = View.Details;
+            l.FullRowSelect = true;
+            for (int i = 0; i < titles.Length; i++)
+                l.Columns.Add(titles[i], widths[i]);
+            return l;
+        }
+
         public static Button addButton(Control parent, string caption, int left, int top, EventHandler click)
         {
             Button b = new Button();
@@ -301,18 +314,15 @@ namespace SchoolTimeTable
         }
 
         /// <summary>
-        /// Rebuilds the teachers' timetables and opens the teacher timetable window; ExtTeacher.buildTT
-        /// calls it from its thread after a build.
+        /// Opens the teacher timetable window, which rebuilds the teachers' timetables;
+        /// ExtTeacher.buildTT calls it from its thread after a build.
         /// </summary>
         public void menuItem9_Click(object sender, EventArgs e)
         {
             if (InvokeRequired)
                 Invoke(new EventHandler(menuItem9_Click), sender, e);
             else
-            {
-                ExtTeacher.buildTeacherTT();
                 showChild(new FormTeacherTimeTable());
-            }
         }
 
         private void menuClearClass_Click(object sender, EventArgs e)

@@ -16,7 +16,7 @@ namespace SchoolTimeTable
         /// </summary>
         public static string NO_TEACHER_ASSIGNED = "No Teacher";
 
-        ListView list = new ListView();
+        ListView list = FormMainMDIForm.newList(new string[] { "ID", "Name" }, new int[] { 80, 150 });
         TextBox txtID = new TextBox(), txtName = new TextBox();
 
         public FormSubjects()
@@ -24,10 +24,6 @@ namespace SchoolTimeTable
             Text = "Subjects";
             ClientSize = new System.Drawing.Size(420, 330);
             list.SetBounds(10, 10, 240, 310);
-            list.View = View.Details;
-            list.FullRowSelect = true;
-            list.Columns.Add("ID", 80);
-            list.Columns.Add("Name", 150);
             list.SelectedIndexChanged += delegate
             {
                 if (list.SelectedItems.Count > 0)

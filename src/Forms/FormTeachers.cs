@@ -11,7 +11,7 @@ namespace SchoolTimeTable
     /// </summary>
     public class FormTeachers : Form
     {
-        ListView list = new ListView();
+        ListView list = FormMainMDIForm.newList(new string[] { "ID", "Name" }, new int[] { 70, 170 });
         TextBox txtID = new TextBox(), txtFirst = new TextBox(), txtLast = new TextBox();
         ComboBox cmbStatus = new ComboBox();
         CheckedListBox allGrades = new CheckedListBox(), teacherGrades = new CheckedListBox();
@@ -23,10 +23,6 @@ namespace SchoolTimeTable
             Text = "Teachers";
             ClientSize = new System.Drawing.Size(700, 450);
             list.SetBounds(10, 10, 250, 430);
-            list.View = View.Details;
-            list.FullRowSelect = true;
-            list.Columns.Add("ID", 70);
-            list.Columns.Add("Name", 170);
             Controls.Add(list);
             cmbStatus.Items.AddRange(new object[] { "Mr", "Mrs", "Miss", "Ms", "Dr" });
             FormMainMDIForm.addLabelled(this, "Teacher ID", txtID, 275, 10);
