@@ -5,21 +5,13 @@ using Xunit;
 
 public class BuildTests
 {
-    static void assertComplete(School s)
-    {
-        foreach (Grade g in s.GradeList)
-            foreach (Class c in g.classList)
-                foreach (ClassSubject cs in c.classSubjects)
-                    Assert.Equal(cs.nOfPrd + 2 * cs.nDblPrd, c.timeTable.countPeriodsForSubject(cs));
-    }
-
     [Fact]
     public void GradeBuildPlacesEveryLessonWithoutClashOrFreePeriod()
     {
         Fixture.openSample();
         Fixture.build("G6");
         School s = FormMainMDIForm.school;
-        assertComplete(s);
+        Fixture.assertWhole();
         Assert.Equal(0, new ErrorChecker(s).checkCrashes(FormMainMDIForm.me.emf, ErrorChecker.VIEW));
         Assert.NotEqual("T1", Fixture.slot("6A", 1, 0).tracherID);
         Assert.NotEqual("T1", Fixture.slot("6B", 1, 0).tracherID);
@@ -34,7 +26,7 @@ public class BuildTests
         More.addGrade7();
         Fixture.build(null);
         School s = FormMainMDIForm.school;
-        assertComplete(s);
+        Fixture.assertWhole();
         Assert.Equal(0, new ErrorChecker(s).checkCrashes(FormMainMDIForm.me.emf, ErrorChecker.VIEW));
     }
 

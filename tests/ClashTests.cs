@@ -17,14 +17,6 @@ public class ClashTests
         return new ErrorChecker(FormMainMDIForm.school).checkCrashes(FormMainMDIForm.me.emf, ErrorChecker.VIEW);
     }
 
-    static void assertWhole()
-    {
-        foreach (Grade g in FormMainMDIForm.school.GradeList)
-            foreach (Class c in g.classList)
-                foreach (ClassSubject cs in c.classSubjects)
-                    Assert.Equal(cs.nOfPrd + 2 * cs.nDblPrd, c.timeTable.countPeriodsForSubject(cs));
-    }
-
     [Fact]
     public void ClashesAreListedAndFixed()
     {
@@ -38,7 +30,7 @@ public class ClashTests
         FormMainMDIForm.me.crashes(ErrorChecker.FIX);
         int after = new ErrorChecker(FormMainMDIForm.school).checkCrashes(emf, ErrorChecker.VIEW);
         Assert.True(after < before);
-        assertWhole();
+        Fixture.assertWhole();
         Assert.NotEqual("T1", Fixture.slot("7A", 1, 0).tracherID);
         Assert.Equal(0, new ErrorChecker(FormMainMDIForm.school).findUnassigndPeriods(emf));
     }
@@ -50,7 +42,7 @@ public class ClashTests
         foreach (int mode in new int[] { ErrorChecker.GREP, ErrorChecker.SFIX, ErrorChecker.HARD_FIX })
         {
             FormMainMDIForm.me.crashes(mode);
-            assertWhole();
+            Fixture.assertWhole();
         }
         Assert.True(new ErrorChecker(FormMainMDIForm.school).checkCrashes(FormMainMDIForm.me.emf, ErrorChecker.VIEW) < before);
     }

@@ -144,6 +144,17 @@ static class Fixture
         Assert.True(Rounds < 5, "the build did not finish");
     }
 
+    /// <summary>
+    /// Every class's timetable holds each of its subjects' lessons, a double period as two.
+    /// </summary>
+    public static void assertWhole()
+    {
+        foreach (Grade g in FormMainMDIForm.school.GradeList)
+            foreach (Class c in g.classList)
+                foreach (ClassSubject cs in c.classSubjects)
+                    Assert.Equal(cs.nOfPrd + 2 * cs.nDblPrd, c.timeTable.countPeriodsForSubject(cs));
+    }
+
     public static Period slot(string cla, int day, int prd)
     {
         return FormMainMDIForm.school.getClass(cla).timeTable.getDay(day).getPeriod(prd);

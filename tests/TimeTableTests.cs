@@ -160,9 +160,7 @@ public class TimeTableTests
         School s = FormMainMDIForm.school;
         for (int i = 0; i < 5; i++)
             s.getClass("6A").timeTable.safeShuffel(true);
-        Class c = s.getClass("6A");
-        foreach (ClassSubject cs in c.classSubjects)
-            Assert.Equal(cs.nOfPrd + 2 * cs.nDblPrd, c.timeTable.countPeriodsForSubject(cs));
+        Fixture.assertWhole();
         Assert.Equal(0, new ErrorChecker(s).checkCrashes(FormMainMDIForm.me.emf, ErrorChecker.VIEW));
         Assert.NotEqual("T1", Fixture.slot("6A", 1, 0).tracherID);
     }
