@@ -48,7 +48,7 @@ namespace SchoolTimeTable
             listErrors.SetBounds(10, 440, 740, 110);
             Controls.AddRange(new Control[] { listTeachers, listView1, listErrors });
 
-            new UtilProvider(FormMainMDIForm.school).putGradesIn(ref cmbGrade, FormMainMDIForm.school.GradeList);
+            util.putGradesIn(ref cmbGrade, FormMainMDIForm.school.GradeList);
             cmbGrade.SelectedIndexChanged += delegate
             {
                 cmbClass.Items.Clear();
