@@ -401,7 +401,7 @@ namespace SchoolMgt
 			// resets count to 0 and suspends the worker thread until it is resumed from outside.
 			if(count==10000)
 			{
-				r=MessageBox.Show(null,"Unable to build time table.Do you want to search for more possibilities?","conform",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
+				r=SchoolTimeTable.FormMainMDIForm.me.showMessage("Unable to build time table.Do you want to search for more possibilities?","conform",MessageBoxButtons.YesNo,MessageBoxIcon.Question);
 
 				if(r == DialogResult.Yes) 
 				{
@@ -423,7 +423,7 @@ namespace SchoolMgt
 		// of remaining lessons.
 		if(r==DialogResult.No)
 		{
-			MessageBox.Show("Unable to build time table. Try to deal with all the warnings  ");
+			SchoolTimeTable.FormMainMDIForm.me.showMessage("Unable to build time table. Try to deal with all the warnings  ","",MessageBoxButtons.OK,MessageBoxIcon.None);
 			count=-1;
 			SchoolTimeTable.FormMainMDIForm.profrm.setProgressBar(100);
 			removeCPperiods();
@@ -432,7 +432,7 @@ namespace SchoolMgt
 		}
 		else
 		{
-			MessageBox.Show("Congratulations ! you successfully build the timetables for your school ");
+			SchoolTimeTable.FormMainMDIForm.me.showMessage("Congratulations ! you successfully build the timetables for your school ","",MessageBoxButtons.OK,MessageBoxIcon.None);
 			count=-1;
 			SchoolTimeTable.FormMainMDIForm.profrm.setProgressBar(100);
 			SchoolTimeTable.FormMainMDIForm.me.menuItem9_Click(SchoolTimeTable.FormMainMDIForm.me, new EventArgs());

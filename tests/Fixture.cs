@@ -58,7 +58,10 @@ static class Fixture
         string dir = Path.Combine(Path.GetTempPath(), "stt-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         Environment.CurrentDirectory = dir;
-        return new FormMainMDIForm();
+        FormMainMDIForm f = new FormMainMDIForm();
+        // As when it is shown, the window has its handle, so other threads can call on it.
+        IntPtr handle = f.Handle;
+        return f;
     }
 
     public static Grade grade(string name)

@@ -336,6 +336,18 @@ namespace SchoolTimeTable
                 ExtTeacher.clearTimeTableAndTTPeriods(school.getClass(name));
         }
 
+        /// <summary>
+        /// Shows a message box on the windows' thread. ExtTeacher.buildTT asks from its own thread,
+        /// and under Mono a box drawn on that thread beside the windows can crash the drawing.
+        /// </summary>
+        public DialogResult showMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            if (InvokeRequired)
+                return (DialogResult)Invoke(new Func<string, string, MessageBoxButtons, MessageBoxIcon, DialogResult>(showMessage),
+                    text, caption, buttons, icon);
+            return MessageBox.Show(this, text, caption, buttons, icon);
+        }
+
         public void crashes(int bhv)
         {
             ErrorChecker ec = new ErrorChecker(school);
