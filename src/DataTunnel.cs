@@ -7,8 +7,9 @@ namespace SchoolMgt
     /// <summary>
     /// Every method shares the single connection held in con, opening it before its statements and
     /// closing it after them, so the connection must be closed whenever one of these methods is
-    /// entered. Each method catches only OleDbException; any other exception goes back to the
-    /// caller.
+    /// entered. Each method closes it again in finally, so an error leaves it closed and rolls
+    /// back an open transaction. Each method catches only OleDbException; any other exception goes
+    /// back to the caller.
     /// </summary>
     public class DataTunnel
     {
@@ -50,7 +51,7 @@ namespace SchoolMgt
                 cmd.CommandText = "UPDATE Subjects SET Name=@Name WHERE SubID=@ID";
                 // OLE DB binds parameters by position, not by name. @Name is added first because
                 // it is the first placeholder in the statement.
-                cmd.Parameters.Add("@Name", OleDbType.Char, 10);
+                cmd.Parameters.Add("@Name", OleDbType.Char, 20);
                 cmd.Parameters.Add("@ID", OleDbType.Char, 20);
                 cmd.Parameters["@Name"].Value = Name;
                 cmd.Parameters["@ID"].Value = ID;
@@ -63,6 +64,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -88,6 +93,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -157,6 +166,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -202,6 +215,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -232,6 +249,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -258,6 +279,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -343,6 +368,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
 
@@ -403,6 +432,10 @@ namespace SchoolMgt
                 errStr = "Error while adding the period " + e.Message;
                 return 0;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
 
@@ -428,6 +461,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -483,6 +520,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
 
@@ -520,9 +561,9 @@ namespace SchoolMgt
                 // @NewTeacher is inserted at index 0 because it is the first placeholder of the
                 // UPDATE. @TeacherID moves to index 1 and binds to the WHERE clause.
                 cmd.Parameters.Insert(0, new OleDbParameter("@NewTeacher", OleDbType.Char, 10));
-                // Class subjects taught by the removed teacher have their Teacher set to an empty
-                // string.
-                cmd.Parameters["@NewTeacher"].Value = "";
+                // Class subjects taught by the removed teacher have their Teacher set to
+                // TimeTable.UNASSIGNED, as updateClassSubjectsTable stores an unassigned subject.
+                cmd.Parameters["@NewTeacher"].Value = TimeTable.UNASSIGNED;
                 cmd.CommandText = "UPDATE ClassSubjects SET Teacher=@NewTeacher WHERE Teacher=@TeacherID";
                 numberOfRowAffected += cmd.ExecuteNonQuery();
 
@@ -535,6 +576,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
 
 
@@ -576,6 +621,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
 
         }
@@ -623,6 +672,10 @@ namespace SchoolMgt
             catch (OleDbException)
             {
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -683,6 +736,10 @@ namespace SchoolMgt
             catch (OleDbException)
             {
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -775,6 +832,10 @@ namespace SchoolMgt
             {
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -810,6 +871,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -839,6 +904,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -864,6 +933,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -885,6 +958,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -915,6 +992,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return false;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -949,6 +1030,10 @@ namespace SchoolMgt
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -978,6 +1063,10 @@ namespace SchoolMgt
             catch (OleDbException)
             {
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 
@@ -1047,6 +1136,10 @@ namespace SchoolMgt
                 errStr = "Error while adding the period. Delete existing time tables from database first";
                 return 0;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         /// <summary>
@@ -1070,6 +1163,10 @@ namespace SchoolMgt
             {
                 System.Windows.Forms.MessageBox.Show(SchoolTimeTable.FormMainMDIForm.me, e.Message);
                 return -1;
+            }
+            finally
+            {
+                con.Close();
             }
         }
 

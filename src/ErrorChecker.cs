@@ -63,9 +63,10 @@ namespace SchoolMgt
 
 
 
-                // Non-short-circuit | is used, so cs.teacher is compared three times even when
-                // null; comparing null strings with == does not throw.
-                if ((cs.teacher == null | cs.teacher == "") | cs.teacher == (FormSubjects.NO_TEACHER_ASSIGNED))
+                // Non-short-circuit | is used, so cs.teacher is compared four times even when
+                // null; comparing null strings with == does not throw. The data file keeps an
+                // unassigned subject's teacher as TimeTable.UNASSIGNED.
+                if ((cs.teacher == null | cs.teacher == "") | cs.teacher == (FormSubjects.NO_TEACHER_ASSIGNED) | cs.teacher == TimeTable.UNASSIGNED)
                 {
                     err = new Error("Teacher for the subject " + cs.outSubjectID().Trim() + " in the class " + c.className.Trim() + " should be assigned ", cs);
                     err.reason = "Assigen a teacher to the subject. To do that there should be atleast one theacher for " + cs.outSubjectID().Trim() + " in grade of the class" + c.className.Trim();
@@ -218,10 +219,13 @@ namespace SchoolMgt
             ArrayList error_list = new ArrayList();
 
             Error err;
-            // The first class of the first grade is only used to ask how many periods are
-            // available; this throws if the school has no grades or the first grade has no
-            // classes.
-            Class cl =(Class) ((Grade)s.GradeList[0]).classList[0];
+            // The first class of the school is only used to ask how many periods are available;
+            // a school without classes has nothing to check.
+            Class cl = null;
+            for (int i = 0; i < s.GradeList.Count && cl == null; i++)
+                if (((Grade)s.GradeList[i]).classList.Count > 0)
+                    cl = (Class)((Grade)s.GradeList[i]).classList[0];
+            if (cl == null) return error_list;
 
             if (t.availableClassPeriods(cl) < t.CPList.Count)
             {
@@ -881,8 +885,9 @@ namespace SchoolMgt
         /// For each clash of c1 with c2, tries to move c1's clashing period to another slot of the
         /// same day; if a target is blocked, first tries to move the blocking period to any slot of
         /// days 1 to 5, then retries. Setting all loop variables past their limits ends every
-        /// nested loop after the first success. Any exception is caught and reported as a generic
-        /// message box, so a failure leaves the timetable partly changed.
+        /// nested loop after the first successful move, direct or after the retry. Any exception
+        /// is caught and reported as a generic message box, so a failure leaves the timetable
+        /// partly changed.
         /// </summary>
         private void correctClassTimetableCrashes(Class c1, Class c2)
         {
@@ -937,6 +942,11 @@ namespace SchoolMgt
                                         }
 
                                     }
+                                    else
+                                    {
+                                        x = 6;
+                                        y = 8;
+                                    }
                                 }
                             }
 
@@ -961,8 +971,8 @@ namespace SchoolMgt
         /// <summary>
         /// Randomized variant: for each clash, up to 40 random slots are tried to make room by
         /// moving the blocking period, and if that fails a second random move of up to 40 tries
-        /// clears that slot first. The whole search repeats 10 times, so run time grows with the
-        /// number of clashes.
+        /// clears that slot first. The whole search repeats up to 10 times and ends at the first
+        /// successful move, so run time grows with the number of clashes.
         /// </summary>
         private void correctClassTimetableCrashesHARD(Class c1, Class c2)
         {
@@ -1014,11 +1024,11 @@ namespace SchoolMgt
                                         {
                                             if (c1.timeTable.tryToMovePeriod(ref day, j, ref d1, y))
                                             {
+                                                x = 10;
                                                 z = 6;
                                                 y = 8;
-                                                // Leaves the random search and ends the z and y
-                                                // loops, but the outer x loop still runs, so later
-                                                // rounds may move periods again.
+                                                // Leaves the random search and ends the x, z and y
+                                                // loops, so no later round moves periods again.
                                                 break;
                                             }
                                         }
@@ -1045,6 +1055,12 @@ namespace SchoolMgt
                                     }
 
                                 }
+                                else
+                                {
+                                    x = 10;
+                                    z = 6;
+                                    y = 8;
+                                }
                             }
                             }
                             }
@@ -1063,8 +1079,8 @@ namespace SchoolMgt
         }
 
         /// <summary>
-        /// Quick variant: for each clash, tries to move c1's period to every slot of the same day
-        /// and ignores whether each try worked, so the period may end up moved more than once.
+        /// Quick variant: for each clash, tries to move c1's period to each slot of the same day
+        /// and stops at the first move that works.
         /// </summary>
         private void shortCorrectClassTimetableCrashes(Class c1, Class c2)
         {
@@ -1097,7 +1113,11 @@ namespace SchoolMgt
                                 for (int y = 0; y < 8; y++)
                                 {
 
-                                    c1.timeTable.tryToMovePeriod(ref day, j, ref d1, y);
+                                    if (c1.timeTable.tryToMovePeriod(ref day, j, ref d1, y))
+                                    {
+                                        x = 6;
+                                        y = 8;
+                                    }
 
                                 }
                             }

@@ -27,14 +27,16 @@ namespace SchoolMgt
         }
 
         /// <summary>
-        /// Builds a teacher timetable page; tt and cla stay null here, so only the teacher methods
-        /// apply to this instance.
+        /// Builds a teacher timetable page; cla stays null here and tt holds the teacher's own days,
+        /// so only the teacher methods apply to this instance.
         /// </summary>
         public HTMLWriter(School s, String pathToMakeFiles, ExtTeacher et)
         {
             this.school = s;
             path = pathToMakeFiles;
             this.et = et;
+            tt = new TimeTable(et.ttt.prdPerDay, et.ttt.nOfDaysPerWeek);
+            tt.days = et.ttt.days;
         }
         /// <summary>
         /// Reads SchoolName from a fresh Settings object each call; needs cla set by the class
@@ -143,7 +145,7 @@ namespace SchoolMgt
                 if (i == 3)
                 {
                     output += "<TR VALIGN=TOP>";
-                    // This interval row counts columns with tt, not et.ttt.
+                    // This interval row counts columns with tt, which has the teacher's days.
                     for (int j = 0; j < tt.outNumOfDays(); j++)
                     {
                         output += "<TD><CENTER><B>INTERVAL</B></CENTER></TD>";

@@ -214,6 +214,10 @@ namespace SchoolMgt
 				MessageBox.Show(FormMainMDIForm.me,e.Message);
 				return null;
 			}
+			finally
+			{
+				con.Close();
+			}
 		}
 
 		// build the classes of grade of id stored in GradeID.
@@ -319,6 +323,10 @@ namespace SchoolMgt
 				MessageBox.Show(FormMainMDIForm.me,e.Message);
 				return null;
 			}
+			finally
+			{
+				con.Close();
+			}
 		}
 
 		private void addFreePeriodsToExtTeachers()
@@ -366,6 +374,10 @@ namespace SchoolMgt
 			catch(OleDbException e)
 			{
 				MessageBox.Show(FormMainMDIForm.me,e.Message);
+			}
+			finally
+			{
+				con.Close();
 			}
 		}
 		
@@ -448,6 +460,10 @@ namespace SchoolMgt
 			catch(Exception e)
 			{
 				MessageBox.Show(FormMainMDIForm.me,e.Message);
+			}
+			finally
+			{
+				con.Close();
 			}
 		} // addTTPeriodsToExtTeachers()
 
@@ -534,6 +550,10 @@ namespace SchoolMgt
 				MessageBox.Show(FormMainMDIForm.me,e.Message);
 				return null;
 			}
+			finally
+			{
+				con.Close();
+			}
 		}
 	} // school builder class.
 
@@ -554,9 +574,9 @@ namespace SchoolMgt
 			
 			public void addToListView()
 			{
-				// Each row shows only the value of column col.
+				// Each row shows only the value of column col, with the image at index.
 				for(int i=0;i<table.Rows.Count;i++)
-					lst.Items.Add(table.Rows[i][col].ToString(),0);
+					lst.Items.Add(table.Rows[i][col].ToString(),index);
 			}
 		}
 

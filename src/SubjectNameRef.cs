@@ -45,9 +45,8 @@ namespace SchoolMgt
 		{
 			foreach(DataRow row in ds.Tables[0].Rows)
 			{
-				// Unlike the lookup above, the stored ID is not trimmed here, so padded IDs never
-				// match and nothing is set.
-				if (row["SubID"].ToString()==ID.Trim())
+				// As in the lookup above, surrounding spaces are ignored on both sides.
+				if (row["SubID"].ToString().Trim()==ID.Trim())
 				{
 					row["Name"]=Name;
 					return;

@@ -362,8 +362,8 @@ namespace SchoolMgt
 		}
 
 		/// <summary>
-		/// Toggles a teacher free period by cell colour: White adds it, Red removes it, anything
-		/// else is a timetabled slot.
+		/// Toggles a teacher free period by cell colour, when the user answers Yes: White adds it,
+		/// Red removes it, anything else is a timetabled slot.
 		/// </summary>
 		private void l_MouseDown2(object sender, MouseEventArgs e)
 		{
@@ -379,7 +379,8 @@ namespace SchoolMgt
 
 			if(t.BackColor==Color.White)
 			{
-				MessageBox.Show("Do you want to add to free periods");
+				if(MessageBox.Show("Do you want to add to free periods", "", MessageBoxButtons.YesNo) != DialogResult.Yes)
+					return;
 				tA.Add(p);
 							
 				string s = "";
@@ -402,7 +403,8 @@ namespace SchoolMgt
 			}
 			else if(t.BackColor==Color.Red)
 			{
-				MessageBox.Show("Do you want to remove from free periods");
+				if(MessageBox.Show("Do you want to remove from free periods", "", MessageBoxButtons.YesNo) != DialogResult.Yes)
+					return;
 							
 				int x = d.deleteFreePeriods(p.ID);
 

@@ -213,8 +213,9 @@ namespace SchoolMgt
 			for(int i= 0;i < a.Items.Count ; i++)
 				if(a.GetItemChecked(i))
 				{
-					// The subject is looked up from the item text before the item is removed.
-					g.subjectList.Remove(this.s.getClassSubjects(a.Items[i].ToString().Trim()));
+					// The subject is looked up from the item text before the item is removed; the
+					// grade's subjectList holds subject IDs.
+					g.subjectList.Remove(this.s.getClassSubjects(a.Items[i].ToString().Trim()).outSubjectID());
 					a.Items.Remove(a.Items[i]);
 					i--;
 				}

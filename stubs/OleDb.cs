@@ -224,12 +224,11 @@ namespace System.Data.OleDb
         }
 
         /// <summary>
-        /// A failed statement rolls back the open transaction and closes the connection, as the
-        /// callers do not; the error reaches them as OleDbException.
+        /// A failed statement reaches the caller as OleDbException; as in OLE DB, the connection
+        /// and its transaction stay open until the caller closes them.
         /// </summary>
         internal OleDbException fail(Exception e)
         {
-            Connection.Close();
             return new OleDbException(e.Message, e);
         }
 

@@ -40,11 +40,28 @@ public class BuildTests
         Assert.Equal(1, new ErrorChecker(FormMainMDIForm.school).checkAllSchoolErrors(emf));
         Assert.Equal("Number of periods in class for one week 6A is 39 while expected number is 40", emf.ErrorList.Items[0].Text);
         Assert.Equal("Change numbers of periods in the class 6A", emf.ErrorList.Items[0].SubItems[1].Text);
+        // A subject saved without a teacher is still one after the school is opened again.
+        Class c = FormMainMDIForm.school.getClass("6B");
+        c.getClassSuject("ENG").teacher = "";
+        FormClasses.saveSubjects(c);
+        FormMainMDIForm.openSchool();
+        Assert.Equal(2, new ErrorChecker(FormMainMDIForm.school).checkAllSchoolErrors(emf));
+        Assert.StartsWith("Teacher for the subject ENG in the class 6B", emf.ErrorList.Items[1].Text);
 
         Fixture.build("G6");
         Assert.Null(FormMainMDIForm.school.thread);
         Assert.Empty(FormMainMDIForm.school.getTeacher("T1").CPList);
         Assert.Equal(TimeTable.UNASSIGNED, Fixture.slot("6A", 3, 3).tracherID);
+    }
+
+    [Fact]
+    public void TeacherPeriodCheckRunsOnASchoolWithoutClasses()
+    {
+        Fixture.open();
+        new DataTunnel().insertNewTeacher("T1", "F", "L", "Mr", Fixture.list(), Fixture.list());
+        FormMainMDIForm.openSchool();
+        Fixture.build(null);
+        Assert.Equal(2, FormMainMDIForm.me.emf.WarningList.Items.Count);
     }
 
     [Fact]

@@ -36,6 +36,30 @@ public class ClashTests
     }
 
     [Fact]
+    public void FixersStopOnceTheLessonIsMoved()
+    {
+        foreach (int mode in new int[] { ErrorChecker.FIX, ErrorChecker.SFIX, ErrorChecker.HARD_FIX })
+        {
+            // T2 teaches 6A and 7A on Monday's second period; T3 and T4 take turns in 6A's
+            // other Monday periods.
+            Fixture.openSample();
+            More.addGrade7();
+            put("7A", 1, "ENG", "T2");
+            for (int k = 0; k < 8; k++)
+                put("6A", k, k == 1 ? "ENG" : k % 2 == 0 ? "SCI" : "HIS", k == 1 ? "T2" : k % 2 == 0 ? "T3" : "T4");
+            FormMainMDIForm.me.crashes(mode);
+            Assert.Equal("T2", Fixture.slot("6A", 1, 0).tracherID);
+            Assert.Equal("T3", Fixture.slot("6A", 1, 1).tracherID);
+            Assert.Equal("T4", Fixture.slot("6A", 1, 3).tracherID);
+        }
+    }
+
+    static void put(string cla, int prd, string sub, string teacher)
+    {
+        FormMainMDIForm.school.getClass(cla).timeTable.changeTTPeriods(Fixture.slot(cla, 1, prd), sub, teacher, new System.Windows.Forms.ListView());
+    }
+
+    [Fact]
     public void OtherFixModesKeepEveryLesson()
     {
         int before = clashes();

@@ -31,6 +31,12 @@ public class DataTests
         Assert.Null(s.subRef.outSubName("MAT"));
         Assert.Equal(4, s.getClass("6A").classSubjects.Count);
         Assert.Empty(s.getTeacher("T1").subList);
+
+        // A subject ID padded with spaces, as a fixed-width column keeps it, is renamed all the same.
+        Assert.Equal(1, dt.insertNewSubject("PE  ", "Sport"));
+        s = reopen();
+        s.subRef.setSubName("PE", "Games");
+        Assert.Equal("Games", s.subRef.outSubName("PE"));
     }
 
     [Fact]
@@ -55,7 +61,7 @@ public class DataTests
         Assert.Equal(6, dt.removeTeacher("T1"));
         s = reopen();
         Assert.Null(s.getTeacher("T1"));
-        Assert.Equal("", s.getClass("6B").getClassSuject("MAT").teacher);
+        Assert.Equal(TimeTable.UNASSIGNED, s.getClass("6B").getClassSuject("MAT").teacher);
         Assert.Equal(0, More.count("SELECT COUNT(*) FROM Periods"));
     }
 
@@ -88,6 +94,16 @@ public class DataTests
 
         Assert.Equal(1, dt.removeGrade("G8"));
         Assert.Null(reopen().getGrade("G8"));
+
+        // Subjects checked in the grade's list and removed leave the grade.
+        s = FormMainMDIForm.school;
+        System.Windows.Forms.CheckedListBox l = new System.Windows.Forms.CheckedListBox();
+        UtilProvider u = new UtilProvider(s);
+        u.syncListBoxWithGradeSubjects(ref l, "G6");
+        l.SetItemChecked(l.Items.IndexOf("MAT"), true);
+        u.removeSelItems(l, s.getGrade("G6"));
+        Assert.DoesNotContain("MAT", s.getGrade("G6").subjectList.ToArray());
+        Assert.Equal(4, s.getGrade("G6").subjectList.Count);
     }
 
     [Fact]
@@ -102,6 +118,15 @@ public class DataTests
         UtilProvider u = new UtilProvider(s);
         u.copyClassSubjects(s.getClass("6A"), c);
         Assert.True(FormClasses.saveSubjects(c) >= 0);
+        // A list that cannot be written leaves the class's rows as they were, and the data file
+        // free for the next change.
+        Class bad = new Class("6C", "G6");
+        u.copyClassSubjects(c, bad);
+        bad.classSubjects.Add(new ClassSubject("MAT", 1, 0, "T1"));
+        Assert.Equal(-1, dt.insertToClassSubjectsTable(bad));
+        bad.classSubjects[5] = "ART";
+        Assert.Throws<System.InvalidCastException>(delegate { dt.insertToClassSubjectsTable(bad); });
+        Assert.Equal(1, dt.updateClassSubjectsTable("6C", "ART", 6, 1, "T5"));
 
         s = reopen();
         Class c6 = s.getClass("6C");

@@ -261,20 +261,12 @@ namespace SchoolTimeTable
             HTMLWriter.rootpath = root;
             if (!HTMLWriter.makeRootDirectory())
                 HTMLWriter.rootpath += "\\" + new Properties.Settings().SchoolName;
-            TimeTable tt = null;
             foreach (Grade g in school.GradeList)
                 foreach (Class c in g.classList)
-                {
                     new HTMLWriter(c.timeTable, school, HTMLWriter.rootpath, c).buildHTMLFile();
-                    tt = c.timeTable;
-                }
             ExtTeacher.buildTeacherTT();
             foreach (ExtTeacher t in school.ExtTeacherList)
-            {
-                HTMLWriter w = new HTMLWriter(school, HTMLWriter.rootpath, t);
-                w.tt = tt;
-                w.buildHTMLFileForTeacher();
-            }
+                new HTMLWriter(school, HTMLWriter.rootpath, t).buildHTMLFileForTeacher();
         }
 
         public void menuCheck_Click(object sender, EventArgs e)
