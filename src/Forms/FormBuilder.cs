@@ -11,9 +11,9 @@ namespace SchoolTimeTable
     /// </summary>
     public class FormBuilder : Form
     {
-        ProgressBar progressBar1 = new ProgressBar();
-        Label label1 = new Label(), label2 = new Label(), label3 = new Label();
-        Button button1 = new Button();
+        ProgressBar progressBar = new ProgressBar();
+        Label lblStatus = new Label(), lblPrimary = new Label(), lblSecondary = new Label();
+        Button btnContinue = new Button();
         int progress = -1;
 
         public FormBuilder()
@@ -21,19 +21,19 @@ namespace SchoolTimeTable
             Text = "Building the timetables";
             ClientSize = new System.Drawing.Size(380, 150);
             FormBorderStyle = FormBorderStyle.FixedDialog;
-            progressBar1.SetBounds(10, 10, 360, 23);
-            label1.SetBounds(10, 40, 360, 20);
-            label2.SetBounds(10, 62, 360, 20);
-            label3.SetBounds(10, 84, 360, 20);
-            button1.SetBounds(270, 115, 100, 25);
-            button1.Text = "Continue";
-            button1.Enabled = false;
-            button1.Click += delegate
+            progressBar.SetBounds(10, 10, 360, 23);
+            lblStatus.SetBounds(10, 40, 360, 20);
+            lblPrimary.SetBounds(10, 62, 360, 20);
+            lblSecondary.SetBounds(10, 84, 360, 20);
+            btnContinue.SetBounds(270, 115, 100, 25);
+            btnContinue.Text = "Continue";
+            btnContinue.Enabled = false;
+            btnContinue.Click += delegate
             {
-                button1.Enabled = false;
+                btnContinue.Enabled = false;
                 FormMainMDIForm.school.thread.Resume();
             };
-            Controls.AddRange(new Control[] { progressBar1, label1, label2, label3, button1 });
+            Controls.AddRange(new Control[] { progressBar, lblStatus, lblPrimary, lblSecondary, btnContinue });
         }
 
         // Carries a call from the build thread onto the window's thread.
@@ -50,28 +50,28 @@ namespace SchoolTimeTable
             if (value == progress)
                 return;
             progress = value;
-            run(delegate { progressBar1.Value = Math.Min(Math.Max(value, 0), 100); });
+            run(delegate { progressBar.Value = Math.Min(Math.Max(value, 0), 100); });
         }
 
         public void setLabelTxt(string s)
         {
-            if (s != label1.Text)
-                run(delegate { label1.Text = s; });
+            if (s != lblStatus.Text)
+                run(delegate { lblStatus.Text = s; });
         }
 
         public void setButtonEnabled(bool enabled)
         {
-            run(delegate { button1.Enabled = enabled; });
+            run(delegate { btnContinue.Enabled = enabled; });
         }
 
         public void setPrimaryProgress(string s)
         {
-            run(delegate { label2.Text = s; label2.Refresh(); });
+            run(delegate { lblPrimary.Text = s; lblPrimary.Refresh(); });
         }
 
         public void setSecondryProgress(string s)
         {
-            run(delegate { label3.Text = s; label3.Refresh(); });
+            run(delegate { lblSecondary.Text = s; lblSecondary.Refresh(); });
         }
 
         /// <summary>
