@@ -323,7 +323,7 @@ namespace SchoolMgt
 				// An occupied cell offers only the unassign entry.
 				if(t.Text == "")
 				{
-					if(((SchoolTimeTable.FormClassTimeTable)t.Parent.Parent).checkBox1.Checked)
+					if(((SchoolTimeTable.FormClassTimeTable)t.Parent.Parent).chkAllSubjects.Checked)
 					{
 						for(int i=0; i<cla.classSubjects.Count; ++i)
 							avsbjs.Add((ClassSubject)cla.classSubjects[i]);
@@ -439,11 +439,11 @@ namespace SchoolMgt
                     CURRENT_PERIOD,
                     ((ComboBox)sender).Text,
                     ((ClassSubject)AV_SUB_LIST[((ComboBox)sender).SelectedIndex]).teacher,
-                    ((SchoolTimeTable.FormClassTimeTable)cb.Parent.Parent).listView1);               
+                    ((SchoolTimeTable.FormClassTimeTable)cb.Parent.Parent).listChanges);               
             else if(cb.SelectedItem.ToString().Trim() == TimeTable.UNASSIGNED)
                 cla.timeTable.changeTTPeriods(CURRENT_PERIOD, ((ComboBox)sender).Text, 
                     TimeTable.UNASSIGNED,
-                    ((SchoolTimeTable.FormClassTimeTable)cb.Parent.Parent).listView1);
+                    ((SchoolTimeTable.FormClassTimeTable)cb.Parent.Parent).listChanges);
 			
 			
 			((ComboBox)sender).Visible = false;

@@ -56,9 +56,9 @@ public class TimeTableTests
         cmb.SelectedIndex = 0;
         Assert.Equal(teacher, p.tracherID);
         Assert.Equal(sub + " name", cell.Text);
-        Assert.Equal(2, f.listView1.Items.Count);
-        Assert.Equal("Unassigned period no: 2 of Monday", f.listView1.Items[0].Text);
-        Assert.Equal(sub + " name (" + teacher + ") assigned to period no: 2 of Monday", f.listView1.Items[1].Text);
+        Assert.Equal(2, f.listChanges.Items.Count);
+        Assert.Equal("Unassigned period no: 2 of Monday", f.listChanges.Items[0].Text);
+        Assert.Equal(sub + " name (" + teacher + ") assigned to period no: 2 of Monday", f.listChanges.Items[1].Text);
     }
 
     [Fact]

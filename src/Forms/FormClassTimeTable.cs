@@ -16,11 +16,11 @@ namespace SchoolTimeTable
         /// <summary>
         /// Offers all the class's subjects for an empty cell, not only the free ones.
         /// </summary>
-        public CheckBox checkBox1 = new CheckBox();
+        public CheckBox chkAllSubjects = new CheckBox();
         /// <summary>
         /// The log of the edits.
         /// </summary>
-        public ListView listView1 = FormMainMDIForm.newList(new string[] { "Changes" }, new int[] { 560 });
+        public ListView listChanges = FormMainMDIForm.newList(new string[] { "Changes" }, new int[] { 560 });
 
         ComboBox cmbGrade = new ComboBox(), cmbClass = new ComboBox();
         CheckBox chkEditable = new CheckBox();
@@ -38,15 +38,15 @@ namespace SchoolTimeTable
             chkEditable.Text = "Editable";
             chkEditable.SetBounds(280, 10, 80, 21);
             chkEditable.CheckedChanged += delegate { editable = chkEditable.Checked; };
-            checkBox1.Text = "All subjects";
-            checkBox1.SetBounds(360, 10, 100, 21);
-            Controls.AddRange(new Control[] { cmbGrade, cmbClass, chkEditable, checkBox1 });
+            chkAllSubjects.Text = "All subjects";
+            chkAllSubjects.SetBounds(360, 10, 100, 21);
+            Controls.AddRange(new Control[] { cmbGrade, cmbClass, chkEditable, chkAllSubjects });
             FormMainMDIForm.addButton(this, "Check", 470, 8, delegate { showLists(); }).Width = 80;
             listTeachers.View = View.List;
             listTeachers.SetBounds(560, 50, 190, 250);
-            listView1.SetBounds(10, 330, 740, 100);
+            listChanges.SetBounds(10, 330, 740, 100);
             listErrors.SetBounds(10, 440, 740, 110);
-            Controls.AddRange(new Control[] { listTeachers, listView1, listErrors });
+            Controls.AddRange(new Control[] { listTeachers, listChanges, listErrors });
 
             util.putGradesIn(ref cmbGrade, FormMainMDIForm.school.GradeList);
             cmbGrade.SelectedIndexChanged += delegate
