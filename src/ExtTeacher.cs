@@ -435,8 +435,8 @@ namespace SchoolMgt
 			SchoolTimeTable.FormMainMDIForm.me.showMessage("Congratulations ! you successfully build the timetables for your school ","",MessageBoxButtons.OK,MessageBoxIcon.None);
 			count=-1;
 			SchoolTimeTable.FormMainMDIForm.profrm.setProgressBar(100);
-			SchoolTimeTable.FormMainMDIForm.me.menuItem9_Click(SchoolTimeTable.FormMainMDIForm.me, new EventArgs());
-			SchoolTimeTable.FormMainMDIForm.me.menuItem4_Click(SchoolTimeTable.FormMainMDIForm.me,new EventArgs());
+			SchoolTimeTable.FormMainMDIForm.me.menuTeacherTimeTable_Click(SchoolTimeTable.FormMainMDIForm.me, new EventArgs());
+			SchoolTimeTable.FormMainMDIForm.me.menuClassTimeTable_Click(SchoolTimeTable.FormMainMDIForm.me,new EventArgs());
 			removeCPperiods();
 			removeALLTTPeriod();
 			SchoolTimeTable.FormMainMDIForm.profrm.closeThis();

@@ -59,8 +59,8 @@ namespace SchoolTimeTable
                 new MenuItem("Build a grade's timetables...", new EventHandler(menuBuildGrade_Click)),
                 new MenuItem("Build the school's timetables", new EventHandler(menuBuildSchool_Click)),
                 new MenuItem("-"),
-                new MenuItem("Class timetable", new EventHandler(menuItem4_Click)),
-                new MenuItem("Teacher timetable", new EventHandler(menuItem9_Click)),
+                new MenuItem("Class timetable", new EventHandler(menuClassTimeTable_Click)),
+                new MenuItem("Teacher timetable", new EventHandler(menuTeacherTimeTable_Click)),
                 new MenuItem("Clear a class's timetable...", new EventHandler(menuClearClass_Click)) });
             MenuItem crash = new MenuItem("&Clashes", new MenuItem[] {
                 new MenuItem("List clashes", delegate { crashes(ErrorChecker.VIEW); }),
@@ -297,10 +297,10 @@ namespace SchoolTimeTable
         /// Opens the class timetable window; ExtTeacher.buildTT calls it from its thread after a
         /// build.
         /// </summary>
-        public void menuItem4_Click(object sender, EventArgs e)
+        public void menuClassTimeTable_Click(object sender, EventArgs e)
         {
             if (InvokeRequired)
-                Invoke(new EventHandler(menuItem4_Click), sender, e);
+                Invoke(new EventHandler(menuClassTimeTable_Click), sender, e);
             else
                 showChild(new FormClassTimeTable());
         }
@@ -309,10 +309,10 @@ namespace SchoolTimeTable
         /// Opens the teacher timetable window, which rebuilds the teachers' timetables;
         /// ExtTeacher.buildTT calls it from its thread after a build.
         /// </summary>
-        public void menuItem9_Click(object sender, EventArgs e)
+        public void menuTeacherTimeTable_Click(object sender, EventArgs e)
         {
             if (InvokeRequired)
-                Invoke(new EventHandler(menuItem9_Click), sender, e);
+                Invoke(new EventHandler(menuTeacherTimeTable_Click), sender, e);
             else
                 showChild(new FormTeacherTimeTable());
         }
