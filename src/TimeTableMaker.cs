@@ -88,16 +88,16 @@ namespace SchoolMgt
                 coArr.Add(new TextBox());
                 
                 // Only class grids get the dropdown editor; a teacher grid would fail the cast to
-                // FormClassTimeTable in l_MouseDown.
+                // FormClassTimeTable in cell_MouseDown.
                 if(ttt == null)
-                    ((TextBox)coArr[count]).MouseDown += new MouseEventHandler(l_MouseDown);
+                    ((TextBox)coArr[count]).MouseDown += new MouseEventHandler(cell_MouseDown);
                 if(freePeriods)
                 {
-                    ((TextBox)coArr[count]).MouseDown += new MouseEventHandler(l_MouseDown2);
+                    ((TextBox)coArr[count]).MouseDown += new MouseEventHandler(freePeriodCell_MouseDown);
 
-                    // Red marks a teacher free period and Wheat a timetabled one; l_MouseDown2
-                    // decides what a click does from these colours, so they must stay distinct
-                    // from White.
+                    // Red marks a teacher free period and Wheat a timetabled one;
+                    // freePeriodCell_MouseDown decides what a click does from these colours, so
+                    // they must stay distinct from White.
                     if(!ExtTeacher.checkIsFreePeriod(teacher, getCellTeacherPrd(count)))
                         ((TextBox)coArr[count]).BackColor = Color.Red;
                     else if(!ExtTeacher.checkIsTTPeriod(teacher, getCellTeacherPrd(count)))
@@ -291,7 +291,7 @@ namespace SchoolMgt
 		/// Opens a subject dropdown over the clicked cell; the form's editing flag lets only one be
 		/// open at a time, and cmb_SelectedIndexChanged clears it.
 		/// </summary>
-		private void l_MouseDown(object sender, MouseEventArgs e)
+		private void cell_MouseDown(object sender, MouseEventArgs e)
 		{
 			TextBox t = (TextBox)sender;
 
@@ -365,7 +365,7 @@ namespace SchoolMgt
 		/// Toggles a teacher free period by cell colour, when the user answers Yes: White adds it,
 		/// Red removes it, anything else is a timetabled slot.
 		/// </summary>
-		private void l_MouseDown2(object sender, MouseEventArgs e)
+		private void freePeriodCell_MouseDown(object sender, MouseEventArgs e)
 		{
 			ArrayList tA = new ArrayList();
 
