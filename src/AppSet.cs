@@ -30,11 +30,7 @@ namespace SchoolMgt
         public static AppSet readAppSetXML()
         {
             ObjectXMLSerializer objectXmlSerializer = new ObjectXMLSerializer();
-            AppSet appSet;
-            appSet = new AppSet();
-            appSet = ((AppSet)(objectXmlSerializer.Load(appSet, "config.xml")));
-
-            return appSet;
+            return (AppSet)objectXmlSerializer.Load(new AppSet(), "config.xml");
         }
 
         public static void saveAppSetXML(AppSet appSet)

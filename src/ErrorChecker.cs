@@ -128,7 +128,7 @@ namespace SchoolMgt
             ArrayList error_list = new ArrayList();
             // The grade is looked up again by name, so the checks always use the school's own
             // instance rather than the one passed in.
-            g = (Grade)s.getGrade(g.name);
+            g = s.getGrade(g.name);
             Error err;
 
            

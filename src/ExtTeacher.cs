@@ -476,7 +476,6 @@ namespace SchoolMgt
 		for (int i=0;i<SchoolTimeTable.FormMainMDIForm.school.ExtTeacherList.Count;i++)
 			{
 				
-					((ExtTeacher) SchoolTimeTable.FormMainMDIForm.school.ExtTeacherList[i]).CPList =null; 
 					((ExtTeacher) SchoolTimeTable.FormMainMDIForm.school.ExtTeacherList[i]).CPList=new  System.Collections.ArrayList();
 			}		
 	}
@@ -547,7 +546,6 @@ namespace SchoolMgt
 						t.removeTTPeriod(d);
 				}
 			}
-		cla.timeTable =null;
 		cla.timeTable= new TimeTable(8,5);
 		cla.buildEmptyPeriods();
 	}

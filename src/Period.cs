@@ -107,7 +107,7 @@ namespace SchoolMgt
 		}
 		public static Period buildPeriod(Time st, Time et)
 		{
-			return new Period(st, et, (string)null);
+			return new Period(st, et, null);
 		}
 
 		public static Period buildPeriod(Time st, Time et, int day, string teacherID)
@@ -121,7 +121,7 @@ namespace SchoolMgt
 		/// </summary>
 		public static Period buildTTPeriod(Time st, Time et, string day)
 		{
-			Period p = new Period(st, et, (string)null);
+			Period p = new Period(st, et, null);
 
 			p.day = Day.ConvToInt(day);
 
@@ -135,9 +135,7 @@ namespace SchoolMgt
 		/// </summary>
 		public static bool deleteTTPeriod(Time st, Time et, string day, string teacherID)
 		{
-			ArrayList arr = new ArrayList();
-
-			arr = SchoolTimeTable.FormMainMDIForm.school.getTeacher(teacherID).TTPrdList;
+			ArrayList arr = SchoolTimeTable.FormMainMDIForm.school.getTeacher(teacherID).TTPrdList;
 
 			for(int i=0; i<arr.Count ; ++i)
 			{

@@ -208,7 +208,7 @@ namespace SchoolMgt
 		public Period getCellPrd(int n)
 		{
 			// Same as n / numVCells for non-negative n; n = 13 with 8 rows gives day 1, period 5.
-			int col = (int)((n-n%numVCells)/numVCells);
+			int col = (n-n%numVCells)/numVCells;
 			Day d = (Day)cla.timeTable.days[col];
 
 			return d.getPeriod(n%numVCells);
@@ -216,7 +216,7 @@ namespace SchoolMgt
 
 		public Period getCellTeacherPrd(int n)
 		{
-			int col = (int)((n-n%numVCells)/numVCells);
+			int col = (n-n%numVCells)/numVCells;
 			Day d = (Day)teacher.ttt.days[col];
 
 			return d.getPeriod(n%numVCells);
@@ -326,14 +326,12 @@ namespace SchoolMgt
 					if(((SchoolTimeTable.FormClassTimeTable)t.Parent.Parent).chkAllSubjects.Checked)
 					{
 						for(int i=0; i<cla.classSubjects.Count; ++i)
-							avsbjs.Add((ClassSubject)cla.classSubjects[i]);
+							avsbjs.Add(cla.classSubjects[i]);
 					}
 					else
 						avsbjs = cla.timeTable.getAvailableSubjectsForTimeSlot(p);
 				}
 				
-				AV_SUB_LIST = null;
-				AV_SUB_LIST = new ArrayList();
 				AV_SUB_LIST = avsbjs;
 				
 				for(int i=0;i<avsbjs.Count;++i)
