@@ -12,9 +12,9 @@ namespace SchoolMgt
         private Grade g;
         /// <summary>
         /// Chooses whether checkTeacherErrors also runs the period total checks; compared with
-        /// WITH_TEACHER_PRD_ERRORS. Defaults to 0, which leaves them off.
+        /// WITH_TEACHER_PRD_ERRORS. Defaults to WITHOUT_TEACHER_PRD_ERRORS, which leaves them off.
         /// </summary>
-        private int wtpe = 0;
+        private int wtpe = WITHOUT_TEACHER_PRD_ERRORS;
         public ArrayList errList = new ArrayList();
 
         public ErrorChecker(School s)

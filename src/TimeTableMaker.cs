@@ -116,7 +116,7 @@ namespace SchoolMgt
                 {
                     TextBox t = (TextBox)coArr[count];
 					
-                    t.Size = new Size(100, 21);
+                    t.Size = new Size(cellW, cellH);
                     int extra=0;
                     // Rows from cellsBefInterval down are pushed by iWidth to leave room for the
                     // interval label placed by addBorders.
