@@ -305,10 +305,10 @@ namespace SchoolMgt
 	public static void buildTT()
 	{
 		int s=2;
-		ExtTeacher t,tt;
+		ExtTeacher t;
 		int nday=0;
 		Period oldP;
-		Class c,cc,xc,cls;
+		Class c,cls;
 		Grade g ;
 		Day d;
 		Random rr = new Random();
@@ -373,14 +373,14 @@ namespace SchoolMgt
 												// When the current grade name is empty, a random
 												// grade is chosen. Otherwise the current grade is
 												// used.
-												int vv = rr.Next(SchoolTimeTable.FormMainMDIForm.school.GradeList.Count);											
+												int gradeIndex = rr.Next(SchoolTimeTable.FormMainMDIForm.school.GradeList.Count);											
 												if (School.Current_Grade=="")
-												 g =(Grade) SchoolTimeTable.FormMainMDIForm.school.GradeList[vv];
+												 g =(Grade) SchoolTimeTable.FormMainMDIForm.school.GradeList[gradeIndex];
 													else
 												 g = SchoolTimeTable.FormMainMDIForm.school.getGrade(School.Current_Grade);
 											}
-											int nnn = rr.Next(g.classList.Count);
-											cls =(Class)g.classList[nnn];
+											int classIndex = rr.Next(g.classList.Count);
+											cls =(Class)g.classList[classIndex];
 											cls.timeTable.safeShuffel(false);
 										}
 									}
